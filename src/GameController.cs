@@ -101,6 +101,7 @@ public class GameController : MonoBehaviour {
 
         if (clearUFEStage)
         {
+            UFEStageClearer();
         }
 		
 		// Menu scene: a training-mode fight on stage 0 with a huge timer acts as an animated
@@ -201,10 +202,9 @@ public class GameController : MonoBehaviour {
 				attack.overrideBlendingIn = false;
 				
 				int j = 0;
-				// j is never incremented, so every hit takes the first default hit's damage times
-				// power.
 				foreach(Hit hit in attack.hits) {
 					hit.damageOnHit = defaultAttackMoves[i].hits[j].damageOnHit * power;
+					j++;
 				}
 
 

@@ -21,10 +21,7 @@ public class PrefabStoreLink : MonoBehaviour {
     {
         StoreInterface.Instance.StoreState = StoreInterface.State.market;
     }
-    /// <summary>
-    /// This is not a Unity message name, so Unity does not call it; OnMouseDown would be.
-    /// </summary>
-    void OnMouseButtonDown()
+    void OnMouseDown()
     {
         ShowInMarket();
     }

@@ -65,6 +65,7 @@ public class SimpleAI : MonoBehaviour {
 	void Update () {
 		if(isRunning) {
 			SimpleAILogic();
+			GenerateRandomAttack();
 		}
 	}
 	
@@ -170,8 +171,8 @@ public class SimpleAI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Public and not called here; it uses the p1CanAttack and p2CanAttack flags set by
-	/// SimpleAILogic.
+	/// Called every frame after SimpleAILogic; it uses the p1CanAttack and p2CanAttack flags that
+	/// SimpleAILogic sets.
 	/// </summary>
 	public void GenerateRandomAttack() {
 		if(AIPlayers == Players.Player1 || AIPlayers == Players.Both) {

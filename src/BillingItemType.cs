@@ -1,0 +1,5 @@
+public enum BillingItemType
+{
+    character,
+    item
+}

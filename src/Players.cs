@@ -1,0 +1,5 @@
+public enum Players {
+	Player1,
+	Player2,
+	Both
+}

@@ -1,0 +1,7 @@
+public enum PurchaseState
+{
+    none,
+    inProgress,
+    success,
+    failure
+}
