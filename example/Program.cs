@@ -94,7 +94,7 @@ public static class Program
     }
 
     // Three heroes whose prefabs carry a CharacterScript, three stages and each player's buttons.
-    public static UFEConfig Config()
+    static UFEConfig Config()
     {
         UFEConfig config = new UFEConfig();
         config.characters = new CharacterInfoUFE[3];
@@ -115,7 +115,7 @@ public static class Program
     }
 
     // A one-hit punch and a two-hit kick.
-    public static MoveInfo[] Moves()
+    static MoveInfo[] Moves()
     {
         return new[]
         {
