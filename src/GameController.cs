@@ -42,6 +42,13 @@ public class GameController : MonoBehaviour {
         print("" + Application.loadedLevelName);
 	}
 	
+	void OnDestroy() {
+        AMEvents.Ad.Interstitial.Impression -= NGameMenu.Instance.OnPauseButton_Click;
+		UFE.OnRoundBegins -= OnRoundBegins;
+		UFE.OnGameEnds -= OnGameEnds;
+		UFE.OnTimer -= OnTimer;
+	}
+	
 	/// <summary>
 	/// Runs every frame so toggling music or sound in settings takes effect mid-fight.
 	/// </summary>
@@ -124,12 +131,13 @@ public class GameController : MonoBehaviour {
             
 			UFE.config.trainingMode = false;
 			// Stage 0 is kept for the menu, so game levels are offset by one; selectedLevel 0 maps
-			// to stages[1].
-			UFE.SetStage(UFE.config.stages[StoreInterface.Instance.selectedLevel + 1].stageName);
+			// to stages[1], and so does a scene with no store.
+			int selectedLevel = StoreInterface.Instance ? StoreInterface.Instance.selectedLevel : 0;
+			UFE.SetStage(UFE.config.stages[selectedLevel + 1].stageName);
             Dictionary<string, string> FlurryParams = new Dictionary<string, string>();
             FlurryParams.Add("data", "some_data");
-            AnalytiAll.EventManager.Custom("Stage." + UFE.config.stages[StoreInterface.Instance.selectedLevel + 1].stageName, FlurryParams);
-            print("Stage." + UFE.config.stages[StoreInterface.Instance.selectedLevel + 1].stageName);
+            AnalytiAll.EventManager.Custom("Stage." + UFE.config.stages[selectedLevel + 1].stageName, FlurryParams);
+            print("Stage." + UFE.config.stages[selectedLevel + 1].stageName);
 
 		}
 		

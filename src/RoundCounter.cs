@@ -71,6 +71,7 @@ public class RoundCounter : MonoBehaviour {
 	/// </summary>
 	private void Reset() {
 		currentP1Wins = currentP2Wins = 0;
+		if(!p1Round1 || !p1Round2 || !p2Round1 || !p2Round2) return;
 		
 		p1Round1.spriteName = emptySpriteName;
 		p1Round2.spriteName = emptySpriteName;

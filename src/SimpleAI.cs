@@ -69,6 +69,13 @@ public class SimpleAI : MonoBehaviour {
 		}
 	}
 	
+	void OnDestroy() {
+		UFE.OnRoundEnds -= OnRoundEnds;
+		UFE.OnGameBegin -= OnGameBegin;
+		UFE.OnGameEnds -= OnGameEnds;
+		UFE.OnTimer -= OnTimer;
+	}
+	
 	private void SimpleAIInit() {
 		UFE.OnRoundEnds += OnRoundEnds;
 		UFE.OnGameBegin += OnGameBegin;
@@ -235,11 +242,9 @@ public class SimpleAI : MonoBehaviour {
 	
 	private int MoveDirection(Players player) {
 		if(player == Players.Player1) {
-			// Casting the normalized x to int gives -1 or 1 only when the players are exactly
-			// level; any vertical gap truncates it to 0.
-			return (int) Vector3.Normalize(p2Controls.gameObject.transform.position - p1Controls.gameObject.transform.position).x;
+			return System.Math.Sign(Vector3.Normalize(p2Controls.gameObject.transform.position - p1Controls.gameObject.transform.position).x);
 		} else {
-			return (int) Vector3.Normalize(p1Controls.gameObject.transform.position - p2Controls.gameObject.transform.position).x;
+			return System.Math.Sign(Vector3.Normalize(p1Controls.gameObject.transform.position - p2Controls.gameObject.transform.position).x);
 		}
 	}
 	

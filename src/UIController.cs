@@ -24,6 +24,12 @@ public class UIController : MonoBehaviour {
 		UFE.OnTimer += OnTimer;
 	}
 	
+	void OnDestroy() {
+		UFE.OnGameBegin -= OnGameBegins;
+		UFE.OnRoundEnds -= OnRoundEnds;
+		UFE.OnTimer -= OnTimer;
+	}
+	
 	void Update () {
 		LifeBarsUpdate();
 	}
@@ -50,7 +56,8 @@ public class UIController : MonoBehaviour {
 			p2Life = UFE.config.player2Character.currentLifePoints;
 		}
 		
-		// Divides by start life; it is 0 until OnGameBegins, which gives NaN or infinity.
+		// Divides by start life, which is 0 until OnGameBegins; the bars keep their values till then.
+		if(p1StartLife == 0 || p2StartLife == 0) return;
 		p1HealthBar.value = p1Life / p1StartLife;
 		p2HealthBar.value = p2Life / p2StartLife;
 	}

@@ -14,15 +14,11 @@ public class UFE
     public static event Action<float> OnTimer;
     static ControlsScript p1, p2;
 
-    // Stand-in only: a new scene's engine with this config and no listeners yet.
+    // Stand-in only: a new scene's engine with this config. The static events keep their listeners.
     public static void Init(UFEConfig newConfig)
     {
         config = newConfig;
         timer = config.roundOptions.timer;
-        OnRoundBegins = null;
-        OnRoundEnds = OnGameEnds = null;
-        OnGameBegin = null;
-        OnTimer = null;
     }
 
     public static void SetPlayer1(CharacterInfoUFE character) { config.player1Character = character; }

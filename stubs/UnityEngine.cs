@@ -23,7 +23,13 @@ namespace UnityEngine
             if (go != null)
             {
                 GameObject.all.Remove(go);
-                foreach (Component c in go.components) c.destroyed = true;
+                foreach (Component c in go.components)
+                {
+                    c.destroyed = true;
+                    // OnDestroy goes to the behaviours that have started.
+                    MonoBehaviour b = c as MonoBehaviour;
+                    if (b != null && b.started) b.Send("OnDestroy");
+                }
             }
         }
 

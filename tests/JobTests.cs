@@ -91,6 +91,11 @@ public class JobTests
         Assert.Equal(1000 * stats.health, p1.currentLifePoints);
         Assert.Equal(1 - stats.speed, SimpleAI.Instance.p1StartAttackDelay);
         Assert.Equal(1 - config.player2Character.characterPrefab.GetComponent<CharacterScript>().speed, SimpleAI.Instance.p2StartAttackDelay);
+
+        Program.GameLevel(0, 1);
+        StoreInterface.Instance = null;
+        Engine.Frame(0.1f);
+        Assert.Same(UFE.config.stages[1], UFE.config.selectedStage);
     }
 
     [Fact]
@@ -110,6 +115,10 @@ public class JobTests
         Assert.True(NGameMenu.Instance.losePanel.activeSelf);
         Assert.False(NGameMenu.Instance.winPanel.activeSelf);
         Assert.Contains("Analytics Level_lose.", log);
+
+        Program.Fight(0, 0);
+        UFE.EndGame(UFE.config.player1Character, UFE.config.player2Character);
+        Assert.Equal(2, PlayerPrefs.GetInt("Score"));
     }
 
     [Fact]
@@ -194,6 +203,10 @@ public class JobTests
         UFE.EndRound(UFE.config.player2Character, UFE.config.player1Character);
         Assert.Equal("round_win", RoundCounter.Instance.p2Round1.spriteName);
         Assert.Equal("round_empty", RoundCounter.Instance.p1Round1.spriteName);
+
+        Program.Fight(0, 0);
+        UFE.EndRound(UFE.config.player1Character, UFE.config.player2Character);
+        Assert.Equal("round_empty", RoundCounter.Instance.p1Round2.spriteName);
     }
 
     [Fact]
