@@ -67,7 +67,7 @@ public class RoundCounter : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// This private Reset is never called by the shown code; Unity calls Reset only in the editor.
+	/// Nothing calls this private Reset at run time; Unity calls Reset only in the editor.
 	/// </summary>
 	private void Reset() {
 		currentP1Wins = currentP2Wins = 0;

@@ -16,7 +16,7 @@ public class activerek : MonoBehaviour
 
 	void Update ()
     {
-      // Nothing shown sets totorial to true, so this branch is only reached if another path does.
+      // Nothing sets totorial to true, so this branch is not reached.
       if (totorial == true)
         {
             fullbaner.SetActive (true);
