@@ -36,7 +36,6 @@ public class BillingManagerLoader : MonoBehaviour {
 	
 	private IBillingManager SetupBilling()
     {
-        IBillingManager manager = gameObject.AddComponent<BillingManager>();
-        return manager;
+        return gameObject.AddComponent<BillingManager>();
     }
 }

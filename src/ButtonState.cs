@@ -10,7 +10,7 @@ public class ButtonState : MonoBehaviour {
 	void Start () {
         // The "on" sprite name is derived from the start sprite name, for example "buy" becomes
         // "buy_on".
-        spr = GetComponent<UISprite>() as UISprite;
+        spr = GetComponent<UISprite>();
         spriteName = spr.spriteName;
         spriteNameOn = spriteName + "_on";
 	}
